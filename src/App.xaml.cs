@@ -1,0 +1,609 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Navigation;
+using System.Globalization;
+using System.Resources;
+using System.IO;
+using System.Reflection;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using IGFXTVCXLib;
+using Microsoft.Win32;
+using System.Xml;
+using TVWizard;
+
+
+namespace TVWizard10ft
+{
+    //UtilFunctions class encapsulates all common functionalities between SE wizard and WinCE wizard
+    public class UtilFunctions
+    {
+
+        public int overscan;
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        private static extern short GetSystemDefaultLangID();
+
+        /// <summary>
+        /// Order matters: the country table must exist before Custom.xml is read, and
+        /// SaveCurrentConfig must run before any connector change so cancel can restore it.
+        /// </summary>
+        public void OnInit()
+        {
+            overscan = -1;
+            overscan = -1;
+            CheckLocalization();
+            initializeCountryFormats();
+            try
+            {
+                data.TvObj = new TvConfigClass();
+                data.TvObj.Init();
+                data.TvType = data.TvObj.TvType;
+                data.TvObj.SaveCurrentConfig();
+                data.Forced = false;
+                if (data.TvObj.TvType != 0)
+                {
+                    data.ConType = data.TvObj.ActiveTVConnector;
+                }
+                else
+                {
+                    data.Forced = false;
+                }
+                // The connector is reset to 0x40 before the forced check, so the ConType read
+                // above survives only in the forced branch.
+                data.TvObj.SetTvConnector(0x40);   // going back to Primary
+                // TvType is read again after the reset; a zero type with a previously active
+                // connector means the TV encoder has to be forced back on.
+                if ((data.TvObj.TvType == 0) && (data.ConType != 0))
+                {
+                    data.Forced = true;
+                    data.TvObj.SetTvConnector(data.ConType);   //forcefully setting TV Connector encoder
+                }
+
+                data.ConType = data.TvObj.ActiveTVConnector;
+                // The connected output overwrites the active connector just read, so ConType ends
+                // up holding ConnectedTVOut.
+                data.ConType = data.TvObj.ConnectedTVOut;
+                data.TvType = data.TvObj.TvType;
+                data.Digital = 0x0000;
+                data.DigitalSelected = false;
+                data.Digital = data.TvObj.IsDigitalTVConnected;
+                data.culture = GetLangCharacterCode();
+                // CodeBase is a file URI; Substring(6) strips the leading "file:\" left after
+                // GetDirectoryName, giving a plain path.
+                string currAssemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Substring(6) ;
+                if (!System.IO.Directory.Exists(currAssemblyPath + "\\" + data.culture))
+                {
+                    data.culture = "en-US";
+                }
+                try
+                {
+                    data.LocRM = new System.Resources.ResourceManager("TVWizard.Resources.Resource", Assembly.GetExecutingAssembly());
+                    CultureInfo culture_Info = new System.Globalization.CultureInfo(data.culture);
+                    // The lookup only proves the culture's resources load; any exception falls
+                    // back to en-US.
+                    string Checking = data.LocRM.GetString("Welcome_TitleText",culture_Info);
+                    data.culture_Info = culture_Info;
+                    
+                }
+                catch (Exception)
+                {
+                    data.culture = "en-US";
+                    data.LocRM = new System.Resources.ResourceManager("TVWizard.Resources.Resource", Assembly.GetExecutingAssembly());
+                    data.culture_Info = new System.Globalization.CultureInfo("en-US");
+                }
+                
+                data.country = System.Globalization.RegionInfo.CurrentRegion.ThreeLetterISORegionName;
+
+            }
+            catch
+            {
+                // Shutdown is asynchronous, so the method goes on to read Custom.xml; the null
+                // TvObj tells MyApp.OnInit to stop.
+                MessageBox.Show("Error: Loading COM Object igfxtvcx");
+                Application.Current.Shutdown();
+                data.TvObj = null;
+            }
+
+			/* Init done by sys admin */
+			/* Reading custom.xml file */
+			XmlDocument doc = new XmlDocument();
+			// A null resolver keeps the admin file from pulling in external DTDs or entities.
+			doc.XmlResolver = null;
+			try
+			{
+				string path = (System.Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles));
+				// The outer try swallows a missing or malformed file, leaving the built-in
+				// defaults in place.
+				doc.Load(path + "\\Intel\\TVWiz10f\\Custom.xml");
+				string[] country = { "ARG","AUS","AUT","BHR","BEL","BRA","BGR","CAN","CHL","CHN","COL","CRI","HRV","CZE","DNK",
+									 "DOM","EGY","FIN","FRA","DEU","GRC","GTM","HKG","HUN","IND","IDN","IRN","IRQ","IRL","ISR",
+									 "ITA","JAM","JPN","JOR","KEN","KOR","KWT","LBN","LBY","LUX","MYS","MEX","MAR","NLD","NZL",
+									 "NOR","PAK","PHL","POL","PRT","ROM","RUS","SAU","SGP","SVK","ZAF","ESP","SWE","CHE","SYR",
+									 "TWN","THA","TTO","TUR","ARE","GBR","USA","VNM","ZWE" };
+				try
+				{
+					for (int itr = 0; itr < country.Length; itr++)
+					{
+						try
+						{
+							XmlNodeList countrySelectionFormat = doc.GetElementsByTagName(country[itr]);
+							if (countrySelectionFormat.Count != 0)
+							{
+								// Hashtable.Add throws on a key that already exists; the empty
+								// catch skips it, so the built-in format for a listed country is
+								// kept.
+								data.CountryFmt.Add(country[itr], int.Parse(countrySelectionFormat.Item(0).InnerText));
+							}
+
+						}
+						catch (Exception)
+						{
+						}
+					}
+				}
+				catch (Exception)
+				{
+				}
+
+				try
+				{
+					XmlNodeList demoSelectionFormat = doc.GetElementsByTagName("Demo");
+					if (demoSelectionFormat.Count != 0)
+					{
+						// Only the exact text "no" turns demo mode off; any other value, including
+						// an empty one, turns it on.
+						if (demoSelectionFormat.Item(0).InnerText == "no")
+						{
+							data.demoMode = false;
+						}
+						else
+						{
+							data.demoMode = true;
+						}
+					}
+				}
+				catch (Exception)
+				{
+					data.demoMode = false;
+				}
+
+				try
+				{
+					XmlNodeList overscanConfig = doc.GetElementsByTagName("overscan");
+					if (overscanConfig.Count != 0)
+					{
+						// Non-numeric text throws and resets the value to -1, which means no admin
+						// overscan.
+						overscan = int.Parse(overscanConfig.Item(0).InnerText);
+					}
+
+				}
+				catch (Exception)
+				{
+					overscan = -1; 
+				}
+
+				try
+				{
+					XmlNodeList langConfig = doc.GetElementsByTagName("LanguageSelection");
+					if (langConfig.Count != 0)
+					{
+						// Only "yes" and "Yes" select the language page; when the tag is absent,
+						// LangSel is never set.
+						if ((langConfig.Item(0).InnerText == "yes") || (langConfig.Item(0).InnerText == "Yes"))
+						{
+							Application.Current.Properties["LangSel"] = "LangSel.Xaml";
+						}
+						else
+						{
+							Application.Current.Properties["LangSel"] = "ConfigSelection.xaml";
+						}
+					}
+				}
+				catch (Exception)
+				{
+					Application.Current.Properties["LangSel"] = "ConfigSelection.xaml";
+				}
+			}
+			catch (Exception)
+			{
+			}			
+		}
+
+        /// <summary>
+        /// auto true applies the driver default format and default position and size; false keeps
+        /// SelFmt and the current position and size.
+        /// </summary>
+        public void SetConfig(bool auto)
+        {
+            if(auto)
+            {
+                data.SelFmt = data.TvObj.GetDefaultFormat;
+            }
+
+            // The format bits choose the source mode: 0x0E000000 gives 1280x720, 0xF0000000 gives
+            // 1920x1080, anything else gives 800x600. The 720 mask is tested first.
+            if ((data.SelFmt & 0x0E000000) > 0)
+            {
+                data.TvObj.SetFormatParams(1280, 720, data.SelFmt);
+            }
+            else if((data.SelFmt & 0xF0000000) > 0)
+            {
+                data.TvObj.SetFormatParams(1920, 1080, data.SelFmt);
+            }
+            else
+            {
+                data.TvObj.SetFormatParams(800, 600, data.SelFmt);
+            }
+            uint testTvType = data.TvObj.TvType;
+
+            // An admin overscan above SizeMax falls back to SizeDefault. Equal to SizeMax is kept
+            // here, though Defaults rejects it.
+            if(auto && overscan != -1)
+            {
+                data.defSz = overscan;
+                if(data.defSz > data.TvObj.SizeMax)
+                {
+                    data.defSz = (int)data.TvObj.SizeDefault;
+                }
+            }
+
+            // A TV type that changed after the format was set means the controls no longer match,
+            // so position and size are left untouched and TvSet stays false.
+            if(data.TvType != testTvType)
+                return;
+
+            if (overscan == -1)
+            {
+                data.defSz = (int)data.TvObj.SizeDefault;
+            }
+            data.defPX = (int)data.TvObj.PosXDefault;
+            data.defPY = (int)data.TvObj.PosYDefault;
+            data.PX = (int)data.TvObj.PosX;
+            data.PY = (int)data.TvObj.PosY;
+            data.CSz = (int)data.TvObj.SizeX;
+
+            if (auto)
+            {             
+                // Each setting is applied twice, first with flag 1 and then with 0; both calls are
+                // kept in this order, as everywhere else in the file.
+                data.TvObj.SetControlParams((uint)data.defPX, (uint)data.defPY, (uint)data.defSz, (uint)data.defSz, 1);
+                data.TvObj.SetControlParams((uint)data.defPX, (uint)data.defPY, (uint)data.defSz, (uint)data.defSz, 0);
+            }
+            else
+            {
+                data.TvObj.SetControlParams((uint)data.PX, (uint)data.PY, (uint)data.CSz, (uint)data.CSz, 1);
+                data.TvObj.SetControlParams((uint)data.PX, (uint)data.PY, (uint)data.CSz, (uint)data.CSz, 0);
+            }
+            data.TvSet = true;
+            return;
+        }
+
+        public void Defaults()
+        {           
+            // Strict less-than: an overscan equal to SizeMax uses SizeDefault.
+            if (overscan != -1 && overscan < data.TvObj.SizeMax)
+            {
+                data.defSz = overscan;
+            }
+            else
+            {
+                data.defSz = (int)data.TvObj.SizeDefault;
+            }
+
+            data.defPX = (int)data.TvObj.PosXDefault;
+            data.defPY = (int)data.TvObj.PosYDefault;
+
+            data.TvObj.SetControlParams((uint)data.defPX, (uint)data.defPY, (uint)data.defSz, (uint)data.defSz, 1);
+            data.TvObj.SetControlParams((uint)data.defPX, (uint)data.defPY, (uint)data.defSz, (uint)data.defSz, 0);            
+        }
+
+        /// <summary>
+        /// Unless the encoder was forced on at startup, the output goes back to 0x40; the saved
+        /// config is restored only if SetConfig completed.
+        /// </summary>
+        public void CancelWizard()
+        {
+            if (!data.Forced)
+            {
+                data.TvObj.SetTvConnector(0x40);
+            }
+            if (data.TvSet)
+            {
+                data.TvObj.RestoreOldConfig();
+            }
+            Process[] myProcs;
+            myProcs = Process.GetProcessesByName("ehshell");
+            foreach (Process prc in myProcs)
+            {
+                if (prc.ProcessName == "ehshell")
+                {
+                    // The window message goes out before ehshell is killed, and only the first
+                    // matching process is handled.
+                    IntPtr hwnd1 = Win32.FindWindow("HkClass", "HkWndName");
+                    Win32.PostMessage(hwnd1, 0x00000411, 0, 0);
+                    prc.Kill();
+                    break;
+                }
+            }			
+        }
+
+        public void Displaychange(object sender, EventArgs e)
+        {
+            if (data.TvObj.IsTVDualActive == 1)
+            {
+                NavigationWindow window = (NavigationWindow)Application.Current.MainWindow;
+                window.Navigate(new Uri("Exiting.Xaml", UriKind.RelativeOrAbsolute));
+            }
+        }
+
+        /// <summary>
+        /// The registry ID is mapped by index into langCode. langId has two more entries than
+        /// langCode, so HRV and ROM fall back to en-US through the bounds check.
+        /// </summary>
+        private string GetLangCharacterCode()
+        {
+            
+            string[] langCode ={"ar-SA","zh-TW","sk-SK","sl-SI","zh-CN","cs-CZ","da-DK","nl-NL","fi-FI","fr-FR",
+                            "de-DE","el-GR","he-IL","hu-HU","it-IT","ja-JP","ko-KR","nb-NO","pl-PL","ru-RU","es-ES",
+                            "sv-SE","th-TH","en-US","pt-BR","pt-PT","tr-TR"};
+            string[] langId = {"ARA","CHT","SKY","SLV","CHS","CSY","DAN","NLD","FIN","FRA","DEU","ELL",
+                               "HEB","HUN","ITA","JPN","KOR","NOR","PLK","RUS","ESN","SVE","THA","ENU",
+                               "PTB","PTG","TRK","HRV","ROM"};
+            //get the language (default chosen by system wizard)
+            string culture="en-US";
+            string defaultLangId = "ENU";
+            object myLang;
+            myLang = Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\Software\\Intel\\Display\\igfxcui\\TVWizard", "TVWizardLangID", defaultLangId);
+            string langSelFromSystemRegistry = (string)myLang;
+            int cnt = 0;
+            for (cnt = 0; cnt < langId.Length; cnt++)
+            {
+                if (langSelFromSystemRegistry == langId[cnt])
+                {
+                    if (cnt < langCode.Length)
+                        culture = langCode[cnt];
+                    break;
+                }
+            }
+
+            return culture;
+        }
+
+        private void CheckCurrentCulture()
+        {
+            // The zh-CN and zh-TW entries are swapped compared with GetLangCharacterCode.
+            string[] langCode ={"ar-SA","zh-CN","sk-SK","sl-SI","zh-TW","cs-CZ","da-DK","nl-NL","fi-FI","fr-FR",
+                            "de-DE","el-GR","he-IL","hu-HU","it-IT","ja-JP","ko-KR","nb-NO","pl-PL","ru-RU","es-ES",
+                            "sv-SE","th-TH","en-US","pt-BR","pt-PT","tr-TR"};
+
+            //check for culture resource
+            int cnt = 0;
+            for (cnt = 0; cnt < langCode.Length; cnt++)
+            {
+                if (data.culture == langCode[cnt])
+                {
+                    break;
+                }
+            }
+            // No exact match: try a culture with the same two-letter language, e.g. "fr-CA"
+            // becomes "fr-FR". This throws if data.culture is shorter than two characters.
+            if (cnt == langCode.Length)
+            {
+                string baseCulture = data.culture.Substring(0, 2);
+                cnt = 0;
+                for (cnt = 0; cnt < langCode.Length; cnt++)
+                {
+                    string tmp = langCode[cnt].Substring(0, 2);
+                    if (tmp == baseCulture)
+                    {
+                        data.culture = langCode[cnt];
+                        break;
+                    }
+                }
+            }
+            if (cnt == langCode.Length)
+            {
+                data.culture = GetLangCharacterCode();
+            }
+        }
+
+        private void GetCountryIndex()
+        {
+            string currCountry = System.Globalization.RegionInfo.CurrentRegion.ThreeLetterISORegionName;
+
+        }
+
+        public void CheckLocalization()
+        {
+            // Every subdirectory of the working directory is recorded as an application property,
+            // which marks which culture folders are present.
+            DirectoryInfo dirInfoObj = new DirectoryInfo("./");
+            DirectoryInfo[] allDirs = dirInfoObj.GetDirectories();
+            for (int i = 0; i < allDirs.Length; i++)
+            {
+                Application.Current.Properties[allDirs[i].Name] = 1;
+            }
+        }
+
+        //Navigate back to previous page. ignores the current page (last one in the PageList)
+        public void NavigateBack()
+        {
+            NavigationWindow window = (NavigationWindow)Application.Current.MainWindow;
+            // Needs at least two entries in PageList. Both the current and the previous page are
+            // removed, since the target page adds itself again when it loads.
+            window.Navigate(new Uri((String)data.PageList[data.PageList.Count - 2], UriKind.RelativeOrAbsolute));
+            data.PageList.RemoveAt((data.PageList.Count) - 1);
+            data.PageList.RemoveAt((data.PageList.Count) - 1);
+        }
+
+        public void initializeCountryFormats()
+        {
+            data.CountryFmt = new Hashtable();
+
+            data.CountryFmt.Add("ARG", 0x00000080);
+            data.CountryFmt.Add("AUS", 0x00000004u);
+            data.CountryFmt.Add("AUT", 0x00000004u);
+            data.CountryFmt.Add("BHR", 0x00000004u);
+            data.CountryFmt.Add("BEL", 0x00000004u);
+            data.CountryFmt.Add("BRA", 0x00000040u);
+            data.CountryFmt.Add("BGR", 0x00000004u);
+            data.CountryFmt.Add("CAN", 0x00000001u);
+            data.CountryFmt.Add("CHL", 0x00000001u);
+            data.CountryFmt.Add("CHN", 0x00000008u);
+            data.CountryFmt.Add("COL", 0x00000001u);
+            data.CountryFmt.Add("CRI", 0x00000001u);
+            data.CountryFmt.Add("HRV", 0x00000004u);
+            data.CountryFmt.Add("CZE", 0x00000008u);
+            data.CountryFmt.Add("DNK", 0x00000004u);
+            data.CountryFmt.Add("DOM", 0x00000001u);
+            data.CountryFmt.Add("EGY", 0x00000004u);
+            data.CountryFmt.Add("FIN", 0x00000004u);
+            data.CountryFmt.Add("FRA", 0x00000004u);
+            data.CountryFmt.Add("DEU", 0x00000004u);
+            data.CountryFmt.Add("GRC", 0x00000004u);
+            data.CountryFmt.Add("GTM", 0x00000001u);
+            data.CountryFmt.Add("HKG", 0x00000020u);
+            data.CountryFmt.Add("HUN", 0x00000004u);
+            data.CountryFmt.Add("IND", 0x00000004u);
+            data.CountryFmt.Add("IDN", 0x00000004u);
+            data.CountryFmt.Add("IRN", 0x00000004u);
+            data.CountryFmt.Add("IRQ", 0x00000004u);
+            data.CountryFmt.Add("IRL", 0x00000020u);
+            data.CountryFmt.Add("ISR", 0x00000004u);
+            data.CountryFmt.Add("ITA", 0x00000004u);
+            data.CountryFmt.Add("JAM", 0x00000001u);
+            data.CountryFmt.Add("JPN", 0x00000002u);
+            data.CountryFmt.Add("JOR", 0x00000004u);
+            data.CountryFmt.Add("KEN", 0x00000004u);
+            data.CountryFmt.Add("KOR", 0x00000001u);
+            data.CountryFmt.Add("KWT", 0x00000004u);
+            data.CountryFmt.Add("LBN", 0x00000004u);
+            data.CountryFmt.Add("LBY", 0x00000004u);
+            data.CountryFmt.Add("LUX", 0x00000004u);
+            data.CountryFmt.Add("MYS", 0x00000004u);
+            data.CountryFmt.Add("MEX", 0x00000001u);
+            data.CountryFmt.Add("MAR", 0x00000004u);
+            data.CountryFmt.Add("NLD", 0x00000004u);
+            data.CountryFmt.Add("NZL", 0x00000004u);
+            data.CountryFmt.Add("NOR", 0x00000004u);
+            data.CountryFmt.Add("PAK", 0x00000004u);
+            data.CountryFmt.Add("PHL", 0x00000004u);
+            data.CountryFmt.Add("POL", 0x00000008u);
+            data.CountryFmt.Add("PRT", 0x00000004u);
+            data.CountryFmt.Add("ROM", 0x00000004u);
+            data.CountryFmt.Add("RUS", 0x00000004u);
+            data.CountryFmt.Add("SAU", 0x00000004u);
+            data.CountryFmt.Add("SLO", 0x00000008u);
+            data.CountryFmt.Add("SGP", 0x00000004u);
+            data.CountryFmt.Add("SVK", 0x00000008u);
+            data.CountryFmt.Add("ZAF", 0x00000020u);
+            data.CountryFmt.Add("ESP", 0x00000004u);
+            data.CountryFmt.Add("SWE", 0x00000004u);
+            data.CountryFmt.Add("CHE", 0x00000004u);
+            data.CountryFmt.Add("SYR", 0x00000004u);
+            data.CountryFmt.Add("TWN", 0x00000001u);
+            data.CountryFmt.Add("THA", 0x00000004u);
+            data.CountryFmt.Add("TTO", 0x00000001u);
+            data.CountryFmt.Add("TUR", 0x00000004u);
+            data.CountryFmt.Add("ARE", 0x00000004u);
+            data.CountryFmt.Add("GBR", 0x00000020u);
+            data.CountryFmt.Add("USA", 0x00000001u);
+            data.CountryFmt.Add("VNM", 0x00000004u);
+            data.CountryFmt.Add("ZWE", 0x00000001u);
+        }
+    }
+
+    /// <summary>
+    /// Interaction logic for App.xaml
+    /// </summary>
+    public partial class MyApp : Application
+    {
+        private void OnInit(object sender, EventArgs args)
+        {
+            data.demoMode = false;
+            data.CommonUtils = new UtilFunctions();
+            data.CommonUtils.OnInit();
+            // A null TvObj means the COM object failed to load and shutdown has already been
+            // requested.
+            if (data.TvObj == null)
+                return;
+
+            //If the system Does not have SNB + then close the wizard....
+			object defVal1 = 0; 
+            object val1 = Microsoft.Win32.Registry.GetValue("HKEY_LOCAL_MACHINE\\Software\\Intel\\Display\\igfxcui\\igfxcfg", "IsInternal", defVal1);
+            int IsInternal = (int)val1;
+            // Runs only when IsInternal is missing or 0 and the chipset check returns 0. GetValue
+            // returns null when the key itself is absent, which makes the cast throw.
+            if ((IsInternal == ((int)defVal1)) && (data.TvObj.IsChipsetAboveBW == 0))
+            {
+                Welcome welcomePage2 = new Welcome();
+                welcomePage2.InitializeComponent();
+                MessageBox.Show(welcomePage2.MinReqError.Text, welcomePage2.MinReqErrorTitle.Text, MessageBoxButton.OK, MessageBoxImage.Error);
+                Application.Current.Shutdown();
+                return;
+            }			
+			object defVal = 0;
+            // A missing or 0 IsUpdateNOTRequired means an update is needed: the user either quits
+            // or launches the setup, and the wizard exits either way.
+            object val = Microsoft.Win32.Registry.GetValue("HKEY_LOCAL_MACHINE\\Software\\Intel\\Display\\igfxcui\\igfxcfg", "IsUpdateNOTRequired", defVal);
+            int updateReq = (int)val;
+            if (updateReq == ((int)defVal))
+            {
+                Welcome welcomePage = new Welcome();
+                welcomePage.InitializeComponent();
+                MessageBoxResult updateMessage = MessageBox.Show(welcomePage.VersionUpdateMsg.Text, welcomePage.VersionUpdateTitle.Text, MessageBoxButton.YesNo, MessageBoxImage.Question);
+                if (updateMessage == MessageBoxResult.No)
+                {
+                    Application.Current.Shutdown();
+                    return;
+                }
+                string path = System.Environment.SystemDirectory;
+                Process.Start(path + "\\TvWsetup.exe");
+                Application.Current.Shutdown();
+                return;
+            }
+
+            // When the TV is already dual-active, the wizard starts on the exit page without
+            // creating PageList.
+            if (data.TvObj.IsTVDualActive == 1)
+            {
+                StartupUri = new Uri("Exiting.Xaml", UriKind.RelativeOrAbsolute);
+                return;
+            }
+            else
+            {
+                ConfigSelection configPage = new ConfigSelection();
+                configPage.InitializeComponent();
+                
+                StartupUri = new Uri("Welcome.Xaml", UriKind.RelativeOrAbsolute);
+            }            
+            
+            data.PageList = new System.Collections.ArrayList();           
+        }
+
+        private void OnExit(object sender, EventArgs args)
+        {
+            try
+            {
+                data.TvObj.Exit();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public void Displaychange(object sender, EventArgs e)
+        {
+            if (data.TvObj.IsTVDualActive == 1)
+            {
+				// Unlike UtilFunctions.Displaychange, this handler restores the saved config and
+				// quits instead of navigating.
+				data.TvObj.RestoreOldConfig();                
+				Current.Shutdown();
+            }
+        }                
+    }
+}
