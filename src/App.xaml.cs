@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Collections;
 using System.Windows;
 using System.Windows.Navigation;
 using System.Globalization;

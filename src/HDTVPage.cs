@@ -53,7 +53,7 @@ namespace TVWizard10ft
             Image image1 = new Image();
 
             TVImageO.Visibility = Visibility.Collapsed;
-            TVTYPE type = data.TvObj.TvType;
+            uint type = data.TvObj.TvType;
             uint tfp = data.TvObj.AvailableFormats;
 
             XmlDocument doc = new XmlDocument();

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Navigation;
 using Microsoft.Win32;
 using System.ServiceProcess;
-using LGD = EvritraGraphicDriver.NativeMethods;
 using System.Threading;
 using System.Globalization;
 namespace TVWizard10ft

@@ -7,8 +7,6 @@ using System.Xml;
 using System.Windows.Navigation;
 using Microsoft.Win32;
 using System.ServiceProcess;
-using LGD = EvritraGraphicDriver.NativeMethods;
-using Intel.TVC;
 
 namespace TVWizard10ft
 {

@@ -161,7 +161,7 @@ namespace TVWizard10ft
             // Back/Next buttons are the only way to move.
             Application.Current.LoadCompleted += new LoadCompletedEventHandler(this.Loaded);
 
-            int tvtype = data.TvObj.TvType;
+            uint tvtype = data.TvObj.TvType;
 
             uint avail_formats = data.TvObj.AvailableFormats;
             try
