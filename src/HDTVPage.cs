@@ -120,7 +120,7 @@ namespace TVWizard10ft
                 // Clearing bit 0 leaves only the format bits for comparing with the Tags.
                 data.SelFmt = data.TvObj.CurrentTvFormat & 0xfffffffe;
                 // A value below the lowest Tag, 0x100000, is treated as no format. The default is
-                // then 0x8000000, which is F480i59's Tag.
+                // then 0x8000000, which is F720p60's Tag.
                 if (data.SelFmt < 0x00100000)
                 {
                     Country.SelectedIndex = 0;
