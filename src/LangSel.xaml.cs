@@ -94,9 +94,10 @@ namespace TVWizard10ft
                 {
                     CI = new CultureInfo("en-US");
                 }
-                // Only the UI culture of this thread changes; data.culture keeps the chosen name
-                // even when en-US is used.
+                // The pages read their texts in data.culture_Info; data.culture keeps the chosen
+                // name even when en-US is used.
                 Thread.CurrentThread.CurrentUICulture = CI;
+                data.culture_Info = CI;
                 window.Navigate(new Uri("ConfigSelection.xaml", UriKind.RelativeOrAbsolute));
                 return;
             }
