@@ -132,10 +132,9 @@ namespace TVWizard10ft
 							XmlNodeList countrySelectionFormat = doc.GetElementsByTagName(country[itr]);
 							if (countrySelectionFormat.Count != 0)
 							{
-								// Hashtable.Add throws on a key that already exists; the empty
-								// catch skips it, so the built-in format for a listed country is
-								// kept.
-								data.CountryFmt.Add(country[itr], int.Parse(countrySelectionFormat.Item(0).InnerText));
+								// The admin's format replaces the built-in one; a value that does
+								// not parse throws before the store, so the built-in one is kept.
+								data.CountryFmt[country[itr]] = int.Parse(countrySelectionFormat.Item(0).InnerText);
 							}
 
 						}

@@ -32,8 +32,8 @@ namespace TVWizard10ft
         public static bool backing;        
         public static bool check1;        
         /// <summary>
-        /// Built by initializeCountryFormats and then extended from Custom.xml; only keys not
-        /// already present are added.
+        /// Built by initializeCountryFormats; a format that Custom.xml gives for a country
+        /// replaces its built-in one.
         /// </summary>
         public static Hashtable CountryFmt;        
         public static string culture;
