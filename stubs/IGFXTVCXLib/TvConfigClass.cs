@@ -21,7 +21,7 @@ namespace IGFXTVCXLib
         {
             current.TvType = 1;
             current.Connector = connected;
-            current.Format = 0x1;                   // NTSC M
+            current.Format = GetDefaultFormat;
             current.PosX = PosXDefault;
             current.PosY = PosYDefault;
             current.SizeX = SizeDefault;
@@ -35,7 +35,7 @@ namespace IGFXTVCXLib
         public uint IsDigitalTVConnected { get { return 0; } }
         public uint IsChipsetAboveBW { get { return 1; } }
         public uint IsTVDualActive { get { return 0; } }
-        public uint GetDefaultFormat { get { return 0x1; } }
+        public uint GetDefaultFormat { get { return 0x1; } }           // NTSC M
         public uint CurrentTvFormat { get { return current.Format; } }
         public uint AvailableFormats { get { return 0xFFFFFFFF; } }
         public uint NativeResolution { get { return 0x08000000; } }   // 720p60
