@@ -27,6 +27,11 @@ namespace TVWizard10ft
         internal Welcome body;
         private bool _contentLoaded;
 
+        public Welcome()
+        {
+            this.InitializeComponent();
+        }
+
         /// <summary>
         /// Method executed when Welcome page load is initiated
         /// </summary>
