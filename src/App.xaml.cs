@@ -534,9 +534,9 @@ namespace TVWizard10ft
             //If the system Does not have SNB + then close the wizard....
 			object defVal1 = 0; 
             object val1 = Microsoft.Win32.Registry.GetValue("HKEY_LOCAL_MACHINE\\Software\\Intel\\Display\\igfxcui\\igfxcfg", "IsInternal", defVal1);
-            int IsInternal = (int)val1;
+            int IsInternal = (int)(val1 ?? defVal1);
             // Runs only when IsInternal is missing or 0 and the chipset check returns 0. GetValue
-            // returns null when the key itself is absent, which makes the cast throw.
+            // returns null when the key itself is absent, which counts as missing.
             if ((IsInternal == ((int)defVal1)) && (data.TvObj.IsChipsetAboveBW == 0))
             {
                 Welcome welcomePage2 = new Welcome();
@@ -546,10 +546,10 @@ namespace TVWizard10ft
                 return;
             }			
 			object defVal = 0;
-            // A missing or 0 IsUpdateNOTRequired means an update is needed: the user either quits
-            // or launches the setup, and the wizard exits either way.
+            // A missing key, or a missing or 0 IsUpdateNOTRequired, means an update is needed: the
+            // user either quits or launches the setup, and the wizard exits either way.
             object val = Microsoft.Win32.Registry.GetValue("HKEY_LOCAL_MACHINE\\Software\\Intel\\Display\\igfxcui\\igfxcfg", "IsUpdateNOTRequired", defVal);
-            int updateReq = (int)val;
+            int updateReq = (int)(val ?? defVal);
             if (updateReq == ((int)defVal))
             {
                 Welcome welcomePage = new Welcome();

@@ -76,7 +76,8 @@ namespace TVWizard10ft
             catch( Exception )
             { 
             }
-            // LoadCompleted is an application-wide event, and each Init adds one more handler.
+            // LoadCompleted is an application-wide event; Loaded removes its handler once this
+            // page's load completes.
             Application.Current.LoadCompleted += new LoadCompletedEventHandler(Loaded);
             data.check1 = true;
             XmlDocument check = new XmlDocument();
@@ -177,6 +178,7 @@ namespace TVWizard10ft
 
         private void Loaded(object sender, EventArgs e)
         {
+            Application.Current.LoadCompleted -= new LoadCompletedEventHandler(Loaded);
             Application.Current.MainWindow.Title = "Intel TV Configuration Wizard - Selection";
             NavigationWindow parentNavigationWindow = (NavigationWindow)Application.Current.MainWindow;
         }
@@ -186,12 +188,12 @@ namespace TVWizard10ft
         /// </summary>
         private void Main_KeyDown(object sender, KeyEventArgs e)
         {
-            // Tab from Cancel is sent to ManualRadioBtn; the switch below can still act on the
-            // same key.
+            // Tab from Cancel wraps back to AutoRadioBtn.
             if (this.Cancel.IsFocused && e.Key == Key.Tab)
             {
-                this.ManualRadioBtn.Focus();
+                this.AutoRadioBtn.Focus();
                 e.Handled = true;
+                return;
             }
             FocusNavigationDirection focusDirection = FocusNavigationDirection.Next;
             switch (e.Key)

@@ -50,7 +50,7 @@ namespace TVWizard10ft
             doc.XmlResolver = null;
 
             // Loaded hides the NavigationWindow's own navigation bar once the page has finished
-            // loading.
+            // loading, and then removes itself.
             Application.Current.LoadCompleted += new LoadCompletedEventHandler(this.Loaded);
 
             // If Custom.xml is missing or unreadable, the outer catch skips every override, and
@@ -206,23 +206,23 @@ namespace TVWizard10ft
                     break;
                 // Down walks the list in the order S-Video, Component, Composite, Scart,
                 // D-connector, then Back. It checks each radio button as it lands on it, so the
-                // selection follows the focus the way it would on a remote. The walk does not skip
-                // panels that Custom.xml has collapsed.
+                // selection follows the focus the way it would on a remote. A button in a panel
+                // that Custom.xml has collapsed cannot take focus, so it is not checked either.
                 case System.Windows.Input.Key.Down:
                     if (SVideo.IsFocused) 
                     { 
-                        Component.Focus(); 
-                        Component.IsChecked = true;
+                        if (Component.Focus())
+                            Component.IsChecked = true;
                     }
                     else if (Component.IsFocused) 
                     { 
-                        Composite.Focus(); 
-                        Composite.IsChecked = true;
+                        if (Composite.Focus())
+                            Composite.IsChecked = true;
                     }
                     else if (Composite.IsFocused) 
                     { 
-                        Scart.Focus(); 
-                        Scart.IsChecked = true;
+                        if (Scart.Focus())
+                            Scart.IsChecked = true;
                     }
                     else if (Dconnector.IsFocused) 
                     { 
@@ -230,8 +230,8 @@ namespace TVWizard10ft
                     }
                     else if (Scart.IsFocused) 
                     { 
-                        Dconnector.Focus();
-                        Dconnector.IsChecked = true;
+                        if (Dconnector.Focus())
+                            Dconnector.IsChecked = true;
                     }
                     e.Handled = true;
                     return;
@@ -262,11 +262,12 @@ namespace TVWizard10ft
                     Next.Focus();
                     return;
                 case System.Windows.Input.Key.Up:
-                    // Up from any of the bottom buttons jumps back to Scart and selects it.
+                    // Up from any of the bottom buttons jumps back to Scart and selects it, unless
+                    // Custom.xml has collapsed its panel.
                     if ((Back.IsFocused) || (Next.IsFocused) || (Cancel.IsFocused))
                     {
-                        Scart.Focus();
-                        Scart.IsChecked = true;
+                        if (Scart.Focus())
+                            Scart.IsChecked = true;
                         e.Handled = true;
                         return;
                     }
@@ -276,23 +277,23 @@ namespace TVWizard10ft
                     }
                     else if (Component.IsFocused) 
                     { 
-                        SVideo.Focus(); 
-                        SVideo.IsChecked = true;
+                        if (SVideo.Focus())
+                            SVideo.IsChecked = true;
                     }
                     else if (Composite.IsFocused) 
                     { 
-                        Component.Focus(); 
-                        Component.IsChecked = true;
+                        if (Component.Focus())
+                            Component.IsChecked = true;
                     }
                     else if (Scart.IsFocused) 
                     { 
-                        Composite.Focus();  
-                        Composite.IsChecked = true;
+                        if (Composite.Focus())
+                            Composite.IsChecked = true;
                     }
                     else if (Dconnector.IsFocused) 
                     { 
-                        Scart.Focus();  
-                        Scart.IsChecked = true;
+                        if (Scart.Focus())
+                            Scart.IsChecked = true;
                     }
                     e.Handled = true;
                     return;
@@ -416,6 +417,7 @@ namespace TVWizard10ft
         }
         void Loaded(object sender, EventArgs e)
         {
+            Application.Current.LoadCompleted -= new LoadCompletedEventHandler(this.Loaded);
             NavigationWindow Host = (NavigationWindow)Application.Current.MainWindow;
             if (Host != null)
             {

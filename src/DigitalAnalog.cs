@@ -117,6 +117,7 @@ namespace TVWizard10ft
 
         private void Loaded(object sender, EventArgs e)
         {
+            Application.Current.LoadCompleted -= new LoadCompletedEventHandler(Loaded);
             Application.Current.MainWindow.Title = "Intel TV Configuration Wizard - Selection";
             NavigationWindow parentNavigationWindow = (NavigationWindow)Application.Current.MainWindow;
         }

@@ -45,6 +45,7 @@ namespace TVWizard10ft
                 data.PageList.Add(s);
 
             navWindow = Application.Current.MainWindow as NavigationWindow;
+            // Loaded removes itself once this page's load completes.
             Application.Current.LoadCompleted += this.Loaded;
 
             if (navWindow != null)
@@ -55,6 +56,9 @@ namespace TVWizard10ft
             this.KeyDown += this.Main_KeyDown;
             // Starts with focus on Finish, so the first confirming key press ends the wizard.
             Nxt.Focus();
+            // The display handler is shared by the pages, so it is taken off before it is added,
+            // leaving one.
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new EventHandler(data.CommonUtils.Displaychange);
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new EventHandler(data.CommonUtils.Displaychange);    
         }
 
@@ -127,6 +131,7 @@ namespace TVWizard10ft
         /// <param name="e">EventArgs</param>
         private void Loaded(object sender, EventArgs e)
         {
+            Application.Current.LoadCompleted -= this.Loaded;
             System.Windows.Navigation.NavigationWindow navWindow = Application.Current.MainWindow as System.Windows.Navigation.NavigationWindow;
             var borderThickness = Application.Current.MainWindow.BorderThickness;
             Application.Current.MainWindow.BorderThickness = borderThickness;
@@ -143,12 +148,12 @@ namespace TVWizard10ft
         /// <param name="e">Function arguments</param>
             private void Main_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {// Toggle focus around buttons
-            // Handled is now true, so the block below also runs for this Tab. It moves focus on
-            // again from Bac.
+            // Tab on Finish moves focus to Bac and stops there.
             if (this.Nxt.IsFocused && e.Key == System.Windows.Input.Key.Tab)
             {
                 this.Bac.Focus();
                 e.Handled = true;
+                return;
             }
 
             FocusNavigationDirection focusDirection = FocusNavigationDirection.Next;

@@ -35,6 +35,7 @@ namespace TVWizard10ft
         /// </summary>
         private void Loaded(object sender, EventArgs e)
         {
+            Application.Current.LoadCompleted -= new LoadCompletedEventHandler(Loaded);
             NavigationWindow parentNavigationWindow = (NavigationWindow)Application.Current.MainWindow;
             Thickness tk = Application.Current.MainWindow.BorderThickness;
             Application.Current.MainWindow.BorderThickness = tk;

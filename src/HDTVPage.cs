@@ -49,6 +49,8 @@ namespace TVWizard10ft
 
 
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new EventHandler(this.Displaychange);
+            // The page lets go of the system event when it leaves the window.
+            this.Unloaded += delegate { Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new EventHandler(this.Displaychange); };
             
             Image image1 = new Image();
 
@@ -59,6 +61,7 @@ namespace TVWizard10ft
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
 
+            // Loaded removes itself once this page's load completes.
             Application.Current.LoadCompleted += new LoadCompletedEventHandler(this.Loaded);
 
             try
@@ -77,11 +80,11 @@ namespace TVWizard10ft
                         // Each item's Tag holds its format bit as hex without a "0x" prefix. For
                         // example, Tag "200000" parses to 0x200000.
                         UInt32 options = uint.Parse((string)item.Tag, System.Globalization.NumberStyles.AllowHexSpecifier);
-                        if (list.Count != 0)
+                        if (list.Count != 0 || (tfp & options) != options)
                         {
                             // An item is removed if the hardware lacks any of its bits, or if the
-                            // vendor text is "no". Items that have no entry in Custom.xml are kept
-                            // without the hardware check.
+                            // vendor text is "no". Items that have no entry in Custom.xml get the
+                            // hardware check alone.
                             if ((((tfp & options) != options)) || ((tfp & options) == options) && (list.Item(0).InnerText == "no"))
                             {
                                 Country.Items.Remove(item);
@@ -228,6 +231,7 @@ namespace TVWizard10ft
         }
         void Loaded(object sender, EventArgs e)
         {
+            Application.Current.LoadCompleted -= new LoadCompletedEventHandler(this.Loaded);
             NavigationWindow Host = (NavigationWindow)Application.Current.MainWindow;
             if (Host != null)
             {
@@ -265,13 +269,13 @@ namespace TVWizard10ft
           object sender,
           System.Windows.Input.KeyEventArgs e)
         {
-            // Tab from Can puts focus on the list. The handler does not return here, so the switch
-            // and traversal code below still run.
+            // Tab from Can puts focus on the list and leaves it there.
             if (Can.IsFocused)
                 if (e.Key == System.Windows.Input.Key.Tab)
                 {
                     Country.Focus();
                     e.Handled = true;
+                    return;
                 }        
             // Set the FocusNavigationDirection based on the KeyEventArgs.
             System.Windows.Input.FocusNavigationDirection focusDirection =

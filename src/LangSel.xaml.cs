@@ -34,9 +34,10 @@ namespace TVWizard10ft
                 data.PageList.Add(Xamlfile);
 
             
-            // Subscribes on every initialization; the handler is never removed here, so revisiting
-            // the page adds another handler.
+            // Loaded removes itself once this page's load completes. The display handler is
+            // shared by the pages, so it is taken off before it is added, leaving one.
             Application.Current.LoadCompleted +=new LoadCompletedEventHandler(Loaded);
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new EventHandler(data.CommonUtils.Displaychange);
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new EventHandler(data.CommonUtils.Displaychange);
 
 
@@ -74,10 +75,10 @@ namespace TVWizard10ft
             }
             else if (obj.Equals(Nxt))
             {
-                // SelectedItem is null when nothing is selected, which would make the Name access
-                // throw.
+                // SelectedItem is null when nothing is selected; data.culture is then kept.
                 ListBoxItem item = (ListBoxItem)Lang.SelectedItem;
-                data.culture = item.Name.Replace('_', '-');
+                if (item != null)
+                    data.culture = item.Name.Replace('_', '-');
                 
 
                 // Throws for a name that is not a culture, so every item name must map to one once
@@ -107,6 +108,7 @@ namespace TVWizard10ft
 
        private void Loaded(object sender, EventArgs e)
         {
+            Application.Current.LoadCompleted -= new LoadCompletedEventHandler(Loaded);
             NavigationWindow window = (NavigationWindow)Application.Current.MainWindow;
             //this is a hack to repaint the border with the new color.
             Thickness t = Application.Current.MainWindow.BorderThickness;
@@ -125,6 +127,7 @@ namespace TVWizard10ft
             {
                 Lang.Focus();
                 e.Handled = true;
+                return;
             }
             FocusNavigationDirection direction = FocusNavigationDirection.Next;
             switch (e.Key)

@@ -49,7 +49,8 @@ namespace TVWizard10ft
             TryBtn.IsChecked = true;
             Next.Focus();
             KeyDown += Main_KeyDown;
-            // Added on each initialization, including when this page navigates to itself.
+            // Added on each initialization, including when this page navigates to itself; Loaded
+            // removes it once this page's load completes.
             Application.Current.LoadCompleted += (Loaded);
             TryBtn.IsChecked = true;
         }
@@ -78,23 +79,26 @@ namespace TVWizard10ft
             if ((bool) this.ForceBtn.IsChecked)
             {
                 // A nonzero value means a digital TV is reported, so forcing sets up digital
-                // output and goes to the HD page.
+                // output and goes to the HD page, or in automatic mode to the countdown.
                 if (data.TvObj.IsDigitalTVConnected != 0)
                 {
-                    // In automatic mode with a digital TV, no branch navigates, so the page stays
-                    // where it is.
+                    // The order matters: select control mode 4, reinitialize, then save, so
+                    // the saved configuration reflects the new mode.
+                    data.TvObj.SetTvControlTo(4);
+                    data.TvObj.Init();
+                    uint DeviceType = data.TvObj.TvType;
+                    data.TvObj.SaveCurrentConfig();
                     if (data.automatic == false)
                     {
-                        // The order matters: select control mode 4, reinitialize, then save, so
-                        // the saved configuration reflects the new mode.
-                        data.TvObj.SetTvControlTo(4);
-                        data.TvObj.Init();
-                        uint DeviceType = data.TvObj.TvType;
-                        data.TvObj.SaveCurrentConfig();
-
                         window.Navigate(new Uri("HDTVPage.Xaml", UriKind.RelativeOrAbsolute));
                         return;
                     }
+                    // In automatic mode the configuration is applied at once, as for Try below.
+                    data.CommonUtils.SetConfig(true);
+                    System.Windows.Application.Current.Properties["NextPage"] = "SizingPage.Xaml";
+                    System.Windows.Application.Current.Properties["CurrentPage"] = "ConfigSelection.xaml";
+                    window.Navigate(new Uri("Timer.Xaml", UriKind.RelativeOrAbsolute));
+                    return;
                 }
                 else
                 {
@@ -166,6 +170,7 @@ namespace TVWizard10ft
 
        private void Loaded(object sender, EventArgs e)
         {
+            Application.Current.LoadCompleted -= (Loaded);
             NavigationWindow window = (NavigationWindow)Application.Current.MainWindow;
 
             if (window != null)
@@ -182,6 +187,7 @@ namespace TVWizard10ft
             {
                 TryBtn.Focus();
                 e.Handled = true;
+                return;
             }
             FocusNavigationDirection direction = FocusNavigationDirection.Next;
             switch (e.Key)

@@ -157,8 +157,8 @@ namespace TVWizard10ft
                 this.Form_Up_Button.IsEnabled = true;
             }
 
-            // Hides the navigation bar each time a page load completes, so the wizard's own
-            // Back/Next buttons are the only way to move.
+            // Hides the navigation bar once this page's load completes, so the wizard's own
+            // Back/Next buttons are the only way to move; Loaded then removes itself.
             Application.Current.LoadCompleted += new LoadCompletedEventHandler(this.Loaded);
 
             uint tvtype = data.TvObj.TvType;
@@ -186,12 +186,12 @@ namespace TVWizard10ft
                         // 0x10 and "80" to 0x80.
                         uint mask = uint.Parse((string)itemFormat.Tag, System.Globalization.NumberStyles.AllowHexSpecifier);
 
-                        if (lstFormats.Count != 0)
+                        if (lstFormats.Count != 0 || (avail_formats & mask) != mask)
                         {
                             // A format is dropped when the hardware lacks any bit of its mask, or
                             // when the custom file marks it "no"; otherwise the file's text
                             // replaces the display name. Formats with no element in the file keep
-                            // their built-in name and are not checked against the hardware here.
+                            // their built-in name and get the hardware check alone.
                             if ((avail_formats & mask) != mask || ((avail_formats & mask) == mask && lstFormats.Item(0).InnerText == "no"))
                             {
                                 Formats.Items.Remove(itemFormat);
@@ -409,9 +409,13 @@ namespace TVWizard10ft
                     if (data.SelFmt == selectedFmt)
                     {
                         Formats.SelectedIndex = index;
-                        break;
+                        return;
                     }
-                }                      
+                }
+                // No listed format matches, as when the hardware lacks the country's format: the
+                // first listed format is selected and stored instead.
+                Formats.SelectedIndex = 0;
+                data.SelFmt = uint.Parse((string)((ListBoxItem)Formats.Items[0]).Tag, System.Globalization.NumberStyles.AllowHexSpecifier);
             }
             catch(Exception)
             {
@@ -424,6 +428,7 @@ namespace TVWizard10ft
         #region Loaded 
         private void Loaded(object sender, EventArgs e)
         {
+            Application.Current.LoadCompleted -= new LoadCompletedEventHandler(this.Loaded);
             NavigationWindow win = ((NavigationWindow)Application.Current.MainWindow);
 
             if (win != null)

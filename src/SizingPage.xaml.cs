@@ -116,8 +116,15 @@ namespace TVWizard10ft
 			Save.Visibility = Visibility.Hidden;
 			ApplySaved.Visibility = Visibility.Hidden;
 			
+			// Loaded takes itself off LoadCompleted once this page's load completes; the other two
+			// handlers are taken off when the page leaves the window.
 			Application.Current.LoadCompleted += new System.Windows.Navigation.LoadCompletedEventHandler(Loaded);
 			Application.Current.SessionEnding += new SessionEndingCancelEventHandler(Loaded);
+			this.Unloaded += delegate
+			{
+				SystemEvents.DisplaySettingsChanged -= new EventHandler(Displaychange);
+				Application.Current.SessionEnding -= new SessionEndingCancelEventHandler(Loaded);
+			};
 			this.KeyDown += new KeyEventHandler(Main_KeyDown);
 			Nxt.Focus();
 			UpdateOverscan();
@@ -217,6 +224,7 @@ namespace TVWizard10ft
 				PX = data.defPX;
 				PY = data.defPY;
 				UpdateOverscan();
+				EnableDisableButtons();
 
 			}
 			else if ( sender.Equals(Previous) )	
@@ -235,6 +243,7 @@ namespace TVWizard10ft
 				uint defSize = data.TvObj.SizeDefault;
 				InitValues();
 				UpdateOverscan();
+				EnableDisableButtons();
 
 			}
 				
@@ -383,6 +392,7 @@ namespace TVWizard10ft
 
 		private void Loaded(object sender, EventArgs e)
 		{
+			Application.Current.LoadCompleted -= new System.Windows.Navigation.LoadCompletedEventHandler(Loaded);
 			System.Windows.Navigation.NavigationWindow pNavWindow =
 				(System.Windows.Navigation.NavigationWindow)Application.Current.MainWindow;
 			if (  pNavWindow != null )

@@ -55,7 +55,8 @@ namespace TVWizard10ft
             this.InitializeComponent();
             // Any exception is swallowed so the page still shows with its texts set. Every step
             // after the failing one is skipped, including the page record, the key handler and the
-            // initial focus.
+            // initial focus; PageList is still null for the pages that MyApp.OnInit builds for its
+            // messages.
             try
             {
                 this.FlowDirection = data.FlowDirection;
@@ -63,10 +64,16 @@ namespace TVWizard10ft
 
                 this.CVT.Visibility = Visibility.Collapsed;
                 // The badge is hidden first and only shown for this exact value. Any other value,
-                // or a failure reading it, leaves it collapsed.
-                if (data.TvObj.IsChipsetAboveBW == 0x2)
+                // or a failure reading it, leaves it collapsed and the steps below still run.
+                try
                 {
-                    this.CVT.Visibility = Visibility.Visible;
+                    if (data.TvObj.IsChipsetAboveBW == 0x2)
+                    {
+                        this.CVT.Visibility = Visibility.Visible;
+                    }
+                }
+                catch (Exception)
+                {
                 }
                  System.Windows.Navigation.NavigationWindow navWindow;
 
@@ -78,6 +85,7 @@ namespace TVWizard10ft
                 data.PageList.Add(s);
 
                 navWindow = Application.Current.MainWindow as NavigationWindow;
+                // Loaded removes itself once this page's load completes.
                 Application.Current.LoadCompleted += this.Loaded;
 
                 if (navWindow != null)
@@ -87,6 +95,9 @@ namespace TVWizard10ft
 
                 this.KeyDown += this.Main_KeyDown;
                 Next.Focus();
+                // The display handler is shared by the pages, so it is taken off before it is added,
+                // leaving one.
+                Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new EventHandler(data.CommonUtils.Displaychange);
                 Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new EventHandler(data.CommonUtils.Displaychange);
             }
             catch (Exception)
@@ -133,6 +144,7 @@ namespace TVWizard10ft
         /// <param name="e">EventArgs</param>
         private void Loaded(object sender, EventArgs e)
         {
+            Application.Current.LoadCompleted -= this.Loaded;
             System.Windows.Navigation.NavigationWindow navWindow = Application.Current.MainWindow as System.Windows.Navigation.NavigationWindow;
             var borderThickness = Application.Current.MainWindow.BorderThickness;
             Application.Current.MainWindow.BorderThickness = borderThickness;
