@@ -51,9 +51,9 @@ namespace TVWizard10ft
                 {
                     data.Forced = false;
                 }
-                // The connector is reset to 0x40 before the forced check, so the ConType read
-                // above survives only in the forced branch.
-                data.TvObj.SetTvConnector(0x40);   // going back to Primary
+                // The connector is reset to automatic selection before the forced check, so the
+                // ConType read above survives only in the forced branch.
+                data.TvObj.SetTvConnector((uint)TVDACS.IGFX_FLAG_AUTO_CONNECTOR_SELECTION);   // going back to Primary
                 // TvType is read again after the reset; a zero type with a previously active
                 // connector means the TV encoder has to be forced back on.
                 if ((data.TvObj.TvType == 0) && (data.ConType != 0))
@@ -301,14 +301,14 @@ namespace TVWizard10ft
         }
 
         /// <summary>
-        /// Unless the encoder was forced on at startup, the output goes back to 0x40; the saved
-        /// config is restored only if SetConfig completed.
+        /// Unless the encoder was forced on at startup, the output goes back to automatic connector
+        /// selection; the saved config is restored only if SetConfig completed.
         /// </summary>
         public void CancelWizard()
         {
             if (!data.Forced)
             {
-                data.TvObj.SetTvConnector(0x40);
+                data.TvObj.SetTvConnector((uint)TVDACS.IGFX_FLAG_AUTO_CONNECTOR_SELECTION);
             }
             if (data.TvSet)
             {
@@ -323,7 +323,7 @@ namespace TVWizard10ft
                     // The window message goes out before ehshell is killed, and only the first
                     // matching process is handled.
                     IntPtr hwnd1 = Win32.FindWindow("HkClass", "HkWndName");
-                    Win32.PostMessage(hwnd1, 0x00000411, 0, 0);
+                    Win32.PostMessage(hwnd1, Win32.WM_CUIHOTKEY_TENFT, 0, 0);
                     prc.Kill();
                     break;
                 }

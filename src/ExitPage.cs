@@ -107,7 +107,7 @@ namespace TVWizard10ft
                             // process is killed. PostMessage does not wait for that window to
                             // handle it.
                             IntPtr ptr = TVWizard.Win32.FindWindow("HkClass", "HkWndName");
-                            TVWizard.Win32.PostMessage(ptr, 0x0411, 0, 0);
+                            TVWizard.Win32.PostMessage(ptr, TVWizard.Win32.WM_CUIHOTKEY_TENFT, 0, 0);
                             p1.Kill();
                             // Returns after the first match, so at most one ehshell process is
                             // killed per click.

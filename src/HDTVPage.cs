@@ -122,12 +122,12 @@ namespace TVWizard10ft
             {
                 // Clearing bit 0 leaves only the format bits for comparing with the Tags.
                 data.SelFmt = data.TvObj.CurrentTvFormat & 0xfffffffe;
-                // A value below the lowest Tag, 0x100000, is treated as no format. The default is
-                // then 0x8000000, which is F720p60's Tag.
-                if (data.SelFmt < 0x00100000)
+                // A value below the lowest Tag, F480i59's, is treated as no format. The default is
+                // then F720p60's Tag.
+                if (data.SelFmt < (uint)TVFORMATS.IGFX_HDTV_SMPTE_170M_480i59)
                 {
                     Country.SelectedIndex = 0;
-                    data.SelFmt = 134217728u;
+                    data.SelFmt = (uint)TVFORMATS.IGFX_HDTV_SMPTE_296M_720p60;
                 }
                 for (int i = 0; i < Country.Items.Count; i++)
                 {
