@@ -39,7 +39,7 @@ namespace TVWizard10ft
             NavigationWindow parentNavigationWindow = (NavigationWindow)Application.Current.MainWindow;
             Thickness tk = Application.Current.MainWindow.BorderThickness;
             Application.Current.MainWindow.BorderThickness = tk;
-            if ((object)parentNavigationWindow != null)
+            if (parentNavigationWindow != null)
             {
                 parentNavigationWindow.ShowsNavigationUI = false;
             }

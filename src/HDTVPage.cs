@@ -144,7 +144,7 @@ namespace TVWizard10ft
             {
                 // The saved index assumes the list is filtered the same way it was when the index
                 // was stored.
-                Country.SelectedIndex = (int)data.currentFormat;
+                Country.SelectedIndex = data.currentFormat;
             }
             Recommended.Visibility = Visibility.Collapsed;
             // The recommended hint is shown only for a digital selection, or for TV type 0 with a

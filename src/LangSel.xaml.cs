@@ -123,7 +123,7 @@ namespace TVWizard10ft
         void Main_KeyDown(object sender, KeyEventArgs e)
         {
             // Tab on Cancel wraps focus back to the list instead of leaving the page.
-            if (((Button)Can).IsFocused && (e.Key == Key.Tab))
+            if (Can.IsFocused && (e.Key == Key.Tab))
             {
                 Lang.Focus();
                 e.Handled = true;
@@ -153,10 +153,10 @@ namespace TVWizard10ft
             // handling.
             if (e.Handled == true)
             {
-                if (((Button)Can).IsFocused) ((Button)Can).MoveFocus(Direction);
-                else if (((Button)Nxt).IsFocused) ((Button)Nxt).MoveFocus(Direction);
-                else if (((ListBox)Lang).IsFocused) ((ListBox)Lang).MoveFocus(Direction);
-                else ((Button)Nxt).Focus();
+                if (Can.IsFocused) Can.MoveFocus(Direction);
+                else if (Nxt.IsFocused) Nxt.MoveFocus(Direction);
+                else if (Lang.IsFocused) Lang.MoveFocus(Direction);
+                else Nxt.Focus();
             }
         }
         #endregion

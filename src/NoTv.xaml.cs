@@ -183,7 +183,7 @@ namespace TVWizard10ft
         void Main_KeyDown(object sender, KeyEventArgs e)
         {
             // Tab on Cancel wraps focus back to the first radio button.
-            if (((Button)Cancel).IsFocused && e.Key == Key.Tab)
+            if (Cancel.IsFocused && e.Key == Key.Tab)
             {
                 TryBtn.Focus();
                 e.Handled = true;
@@ -205,7 +205,7 @@ namespace TVWizard10ft
                     e.Handled = true;
                     break;
                 case Key.Right:
-                    if (((Button)Cancel).IsFocused)
+                    if (Cancel.IsFocused)
                     {
                         TryBtn.Focus();
                         e.Handled = true;
@@ -217,12 +217,12 @@ namespace TVWizard10ft
                 case Key.Down:
                     // Down moves Try, then Force, then Next, checking each radio button as it
                     // takes focus, so the choice follows the keyboard.
-                    if ((bool)ForceBtn.IsFocused)
+                    if (ForceBtn.IsFocused)
                     {
                         Next.Focus();
                         e.Handled = true;
                     }
-                    else if ((bool)TryBtn.IsFocused)
+                    else if (TryBtn.IsFocused)
                     {
                         ForceBtn.Focus();
                         ForceBtn.IsChecked = true;//to make actions on focus changes similar to previous behavior when selecting keyboard changes to force radiobtn was done
@@ -237,19 +237,19 @@ namespace TVWizard10ft
                     }
                     return;
                 case Key.Up:
-                    if ((bool)ForceBtn.IsFocused)
+                    if (ForceBtn.IsFocused)
                     {
                         TryBtn.Focus();
                         TryBtn.IsChecked = true;
                         e.Handled = true;
                     }
-                    else if ((!(bool)ForceBtn.IsFocused) && (!(bool)TryBtn.IsFocused))
+                    else if ((!ForceBtn.IsFocused) && (!TryBtn.IsFocused))
                     {
                         ForceBtn.Focus();
                         ForceBtn.IsChecked = true;//to make actions on focus changes similar to previous behavior when selecting keyboard changes to force radiobtn was done
                         e.Handled = true;
                     }
-                    else if ((bool)ForceBtn.IsFocused)
+                    else if (ForceBtn.IsFocused)
                     {
                         Next.Focus();
                         e.Handled = true;
@@ -263,13 +263,13 @@ namespace TVWizard10ft
                 case Key.Return:
                     // Return on a radio button confirms it and moves to Next. Return is always
                     // marked handled, so it never clicks a focused button.
-                    if ((bool)ForceBtn.IsFocused!=false)
+                    if (ForceBtn.IsFocused)
                     {
                         ForceBtn.IsChecked = true;//to make actions on focus changes similar to previous behavior when selecting keyboard changes to force radiobtn was done
                         Next.Focus();
                         e.Handled = true;
                     }
-                    else if((bool)TryBtn.IsFocused!=false)
+                    else if(TryBtn.IsFocused)
                     {
                         TryBtn.IsChecked = true;//to make actions on focus changes similar to previous behavior when selecting keyboard changes to force radiobtn was done
                         Next.Focus();

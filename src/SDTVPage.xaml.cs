@@ -342,7 +342,7 @@ namespace TVWizard10ft
             ListBoxItem item = (ListBoxItem)Formats.SelectedItem;
             // Saves the chosen mask and index so the selection survives going back and forth
             // between pages.
-            data.SelFmt = (uint)uint.Parse((string)item.Tag, System.Globalization.NumberStyles.AllowHexSpecifier);
+            data.SelFmt = uint.Parse((string)item.Tag, System.Globalization.NumberStyles.AllowHexSpecifier);
             data.currentFormat = Formats.SelectedIndex;
             // Marks that the user has chosen, so the next visit restores this index rather than
             // the hardware format.

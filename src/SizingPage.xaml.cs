@@ -418,30 +418,30 @@ namespace TVWizard10ft
 			switch (e.Key)
 			{
 				case Key.Left:
-					if ((bool)Sz1.IsFocused)
+					if (Sz1.IsFocused)
 						{
 							Can.Focus();
 							e.Handled = true;
 						}
 						break;
 				case Key.Right:
-					if ((bool)Can.IsFocused)
+					if (Can.IsFocused)
 						{
 							Sz1.Focus();
 							e.Handled = true;
 						}
 						break;
 				case Key.Down:
-					if ((bool)Can.IsFocused  ||
-						(bool)Nxt.IsFocused  ||
-						(bool)Bac.IsFocused )
+					if (Can.IsFocused  ||
+						Nxt.IsFocused  ||
+						Bac.IsFocused )
 						{
 							Sz1.Focus();
 							e.Handled = true;
 						}
 						else
 						{
-							if ((bool)Sz1.IsFocused || (bool)Sz2.IsFocused )
+							if (Sz1.IsFocused || Sz2.IsFocused )
 							{
 								Nxt.Focus();
 								e.Handled = true;

@@ -108,7 +108,7 @@ namespace TVWizard10ft
 		/// </summary>
 		private void Main_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
 		{
-			if ((bool)Cancel.IsFocused)
+			if (Cancel.IsFocused)
 			{
 				OK.Focus();
 				e.Handled = true;
