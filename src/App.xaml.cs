@@ -33,7 +33,6 @@ namespace TVWizard10ft
         public void OnInit()
         {
             overscan = -1;
-            overscan = -1;
             CheckLocalization();
             initializeCountryFormats();
             try
@@ -84,7 +83,7 @@ namespace TVWizard10ft
                     CultureInfo culture_Info = new System.Globalization.CultureInfo(data.culture);
                     // The lookup only proves the culture's resources load; any exception falls
                     // back to en-US.
-                    string Checking = data.LocRM.GetString("Welcome_TitleText",culture_Info);
+                    data.LocRM.GetString("Welcome_TitleText",culture_Info);
                     data.culture_Info = culture_Info;
                     
                 }

@@ -81,7 +81,6 @@ namespace TVWizard10ft
             Application.Current.LoadCompleted += new LoadCompletedEventHandler(Loaded);
             data.check1 = true;
             XmlDocument check = new XmlDocument();
-            check = new XmlDocument();
             // With no resolver, the Load below cannot fetch external entities or DTDs.
             check.XmlResolver = null;
 
@@ -180,7 +179,6 @@ namespace TVWizard10ft
         {
             Application.Current.LoadCompleted -= new LoadCompletedEventHandler(Loaded);
             Application.Current.MainWindow.Title = "Intel TV Configuration Wizard - Selection";
-            NavigationWindow parentNavigationWindow = (NavigationWindow)Application.Current.MainWindow;
         }
         /// <summary>
         /// Arrow keys and Tab are handled by hand so focus moves in a loop: Auto, Manual, Next, and
@@ -289,11 +287,9 @@ namespace TVWizard10ft
                         if (this.ManualRadioBtn.IsFocused)
                         {
                             this.ManualRadioBtn.IsChecked = true;
-                            this.ManualRadioBtn.IsChecked = true;
                         }
                         else if (this.AutoRadioBtn.IsFocused)
                         {
-                            this.AutoRadioBtn.IsChecked = true;
                             this.AutoRadioBtn.IsChecked = true;
                         }
                         this.Next.Focus();

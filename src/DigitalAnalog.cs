@@ -119,7 +119,6 @@ namespace TVWizard10ft
         {
             Application.Current.LoadCompleted -= new LoadCompletedEventHandler(Loaded);
             Application.Current.MainWindow.Title = "Intel TV Configuration Wizard - Selection";
-            NavigationWindow parentNavigationWindow = (NavigationWindow)Application.Current.MainWindow;
         }
 
         private void DigitalAnalogChange(object sender, RoutedEventArgs e)

@@ -117,8 +117,6 @@ namespace TVWizard10ft
                 }
                 else
                 {
-                    NavigationWindow navWindow = Application.Current.MainWindow as NavigationWindow;
-
                     data.CommonUtils.NavigateBack();
                     return;
                 }      
@@ -219,8 +217,7 @@ namespace TVWizard10ft
         [EditorBrowsable(EditorBrowsableState.Never)]
         void IComponentConnector.Connect(int connectionId, object target)
         {
-            int connectionID = connectionId;
-            switch (connectionID)
+            switch (connectionId)
            {
            case 1:
                this.body = ((ExitPage)(target));

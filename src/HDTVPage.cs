@@ -52,8 +52,6 @@ namespace TVWizard10ft
             // The page lets go of the system event when it leaves the window.
             this.Unloaded += delegate { Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new EventHandler(this.Displaychange); };
             
-            Image image1 = new Image();
-
             TVImageO.Visibility = Visibility.Collapsed;
             uint type = data.TvObj.TvType;
             uint tfp = data.TvObj.AvailableFormats;
@@ -209,7 +207,6 @@ namespace TVWizard10ft
 
         void NextPage(object sender, EventArgs e)
         {
-            ListBoxItem Selection = (ListBoxItem)Country.SelectedValue;
             NavigationWindow Host = (NavigationWindow)Application.Current.MainWindow;
             if (sender.Equals(Nxt))
             {

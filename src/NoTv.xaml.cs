@@ -41,7 +41,6 @@ namespace TVWizard10ft
 
             // Marks that the wizard is moving forward again, not back.
             data.backing = false;
-            XmlDocument doc = new XmlDocument();
 
 
             // Try is the default choice, so one radio button is always checked when Next is

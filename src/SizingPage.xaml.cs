@@ -105,8 +105,6 @@ namespace TVWizard10ft
 			}
 			
 
-			XmlDocument xml = new XmlDocument();
-			
 			// Event Handler for display settings changed
 			SystemEvents.DisplaySettingsChanged += new EventHandler(Displaychange);
 

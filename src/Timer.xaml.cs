@@ -48,8 +48,6 @@ namespace TVWizard10ft
 			dt.Interval = new TimeSpan(0, 0, 1);
 			dt.Start();
 			Cancel.Focus();
-			int i = 0;
-			i++;
 
 		}
 		/// <summary>

@@ -206,8 +206,7 @@ namespace TVWizard10ft
         [EditorBrowsable(EditorBrowsableState.Never)]
         void IComponentConnector.Connect(int connectionId, object target)
         {
-        int connectionID  = connectionId;
-        switch (connectionID)
+        switch (connectionId)
             {
             case 1:
                 this.body = ((Welcome)(target));
