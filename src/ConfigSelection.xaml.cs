@@ -79,7 +79,7 @@ namespace TVWizard10ft
             // LoadCompleted is an application-wide event; Loaded removes its handler once this
             // page's load completes.
             Application.Current.LoadCompleted += new LoadCompletedEventHandler(Loaded);
-            data.check1 = true;
+            data.formatByCountry = true;
             XmlDocument check = new XmlDocument();
             // With no resolver, the Load below cannot fetch external entities or DTDs.
             check.XmlResolver = null;

@@ -54,7 +54,7 @@ namespace TVWizard10ft
             
             TVImageO.Visibility = Visibility.Collapsed;
             uint type = data.TvObj.TvType;
-            uint tfp = data.TvObj.AvailableFormats;
+            uint avail_formats = data.TvObj.AvailableFormats;
 
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
@@ -78,12 +78,12 @@ namespace TVWizard10ft
                         // Each item's Tag holds its format bit as hex without a "0x" prefix. For
                         // example, Tag "200000" parses to 0x200000.
                         UInt32 options = uint.Parse((string)item.Tag, System.Globalization.NumberStyles.AllowHexSpecifier);
-                        if (list.Count != 0 || (tfp & options) != options)
+                        if (list.Count != 0 || (avail_formats & options) != options)
                         {
                             // An item is removed if the hardware lacks any of its bits, or if the
                             // vendor text is "no". Items that have no entry in Custom.xml get the
                             // hardware check alone.
-                            if ((((tfp & options) != options)) || ((tfp & options) == options) && (list.Item(0).InnerText == "no"))
+                            if ((((avail_formats & options) != options)) || ((avail_formats & options) == options) && (list.Item(0).InnerText == "no"))
                             {
                                 Country.Items.Remove(item);
 
@@ -106,7 +106,7 @@ namespace TVWizard10ft
                     {
                         ListBoxItem item = (ListBoxItem)(Country.Items[i]);
                         UInt32 options = uint.Parse((string)item.Tag, System.Globalization.NumberStyles.AllowHexSpecifier);
-                        if ((tfp & options) != options)
+                        if ((avail_formats & options) != options)
                         {
                             Country.Items.Remove(item);
                         }

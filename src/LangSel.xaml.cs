@@ -147,15 +147,15 @@ namespace TVWizard10ft
                 
             }
 
-            TraversalRequest Direction = new TraversalRequest(direction);
-            Direction.Wrapped = true;
+            TraversalRequest request = new TraversalRequest(direction);
+            request.Wrapped = true;
             // Only arrow keys and Return move focus by hand; other keys keep their default
             // handling.
             if (e.Handled == true)
             {
-                if (Can.IsFocused) Can.MoveFocus(Direction);
-                else if (Nxt.IsFocused) Nxt.MoveFocus(Direction);
-                else if (Lang.IsFocused) Lang.MoveFocus(Direction);
+                if (Can.IsFocused) Can.MoveFocus(request);
+                else if (Nxt.IsFocused) Nxt.MoveFocus(request);
+                else if (Lang.IsFocused) Lang.MoveFocus(request);
                 else Nxt.Focus();
             }
         }

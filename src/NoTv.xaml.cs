@@ -278,15 +278,15 @@ namespace TVWizard10ft
                     return;
             }
 
-            TraversalRequest Direction = new TraversalRequest(direction);
-            Direction.Wrapped = true;
+            TraversalRequest request = new TraversalRequest(direction);
+            request.Wrapped = true;
             if (e.Handled == true)
             {
                 // From Try, traversal starts at Force, so Left and Right skip over the radio pair.
-                if (TryBtn.IsFocused) ForceBtn.MoveFocus(Direction);
-                else if (Back.IsFocused) Back.MoveFocus(Direction);
-                else if (Next.IsFocused) Next.MoveFocus(Direction);
-                else if (Cancel.IsFocused) Cancel.MoveFocus(Direction);
+                if (TryBtn.IsFocused) ForceBtn.MoveFocus(request);
+                else if (Back.IsFocused) Back.MoveFocus(request);
+                else if (Next.IsFocused) Next.MoveFocus(request);
+                else if (Cancel.IsFocused) Cancel.MoveFocus(request);
 
                 else TryBtn.Focus(); //in a perfect world this wouldnt be required
                 e.Handled = true;

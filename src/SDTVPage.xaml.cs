@@ -134,9 +134,9 @@ namespace TVWizard10ft
                 data.PageList.Add(text);
             }   
 
-            // Restores the mode saved in data.check1: only the country list and its buttons are
-            // usable in country mode, only the format list and its buttons otherwise.
-            if (data.check1)
+            // Restores the mode saved in data.formatByCountry: only the country list and its
+            // buttons are usable in country mode, only the format list and its buttons otherwise.
+            if (data.formatByCountry)
             {
                 this.checkBox1.IsChecked = true;
                 this.Formats.IsEnabled = false;
@@ -374,11 +374,11 @@ namespace TVWizard10ft
                 this.Country_Up_Button.IsEnabled = true;
                 this.Form_Down_Button.IsEnabled = false;
                 this.Form_Up_Button.IsEnabled = false;
-                data.check1 = true;
+                data.formatByCountry = true;
             }
             else
             {
-                data.check1 = false;
+                data.formatByCountry = false;
                 Country.IsEnabled = false;
                 this.Country_Down_Button.IsEnabled = false;
                 this.Country_Up_Button.IsEnabled = false;
@@ -572,9 +572,9 @@ namespace TVWizard10ft
                     if (checkBox1.IsFocused)
                     {
                         this.checkBox1.IsChecked = !this.checkBox1.IsChecked;
-                        data.check1 = (bool)this.checkBox1.IsChecked;
+                        data.formatByCountry = (bool)this.checkBox1.IsChecked;
                        
-                        if (data.check1)
+                        if (data.formatByCountry)
                         {
                             Formats.IsEnabled = false;
                             Country.IsEnabled = true;

@@ -30,7 +30,7 @@ namespace TVWizard10ft
         public static int CSz;
         public static bool TvSet;        
         public static bool backing;        
-        public static bool check1;        
+        public static bool formatByCountry;        
         /// <summary>
         /// Built by initializeCountryFormats; a format that Custom.xml gives for a country
         /// replaces its built-in one.
